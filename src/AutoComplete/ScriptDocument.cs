@@ -33,24 +33,24 @@ namespace AutoComplete {
             return false;
         }
         public int FindEntryIndex(int idx) {
-            DataRow[] row1 = entries.Select(TextDecoder.Decode("") + idx.ToString() + TextDecoder.Decode("&"));
+            DataRow[] row1 = entries.Select("[" + TextDecoder.Decode("HŪɬͤ") + "] = " + idx.ToString());
             if (row1 == null || row1.Length == 0) { return -1; }
-            return (int)row1[0][TextDecoder.Decode("")];
+            return (int)row1[0][4];
         }
         public void BumpEntryCount(int idx, Scope current_level) {
             while (idx > 0) {
-                DataRow[] row = entries.Select(TextDecoder.Decode("") + idx.ToString() + TextDecoder.Decode("&"));
+                DataRow[] row = entries.Select("[" + TextDecoder.Decode("HŪɬͤ") + "] = " + idx.ToString());
                 Scope parent_level = current_level;
                 for (int i = 1; (int)parent_level == i; i++) {
                     row[0].BeginEdit();
-                    row[0][TextDecoder.Decode("")] = (int)row[0][TextDecoder.Decode("")] + 1;
+                    row[0][2] = (int)row[0][2] + 1;
                     row[0].EndEdit();
                 }
-                current_level = (Scope)row[0][TextDecoder.Decode("")];
+                current_level = (Scope)row[0][3];
                 idx = FindEntryIndex(idx);
             }
         }
-        public bool Parse(string title, SizeCallback txtChange, MessageCallback compileProgress) {
+        public bool Parse(string title, ResizeHandler txtChange, MessageHandler compileProgress) {
             entries.Clear();
             byte[] inputBytes = System.Text.Encoding.UTF8.GetBytes(title);
             lastHash = new System.Security.Cryptography.MD5CryptoServiceProvider().ComputeHash(inputBytes);
@@ -73,8 +73,6 @@ namespace AutoComplete {
             title = title.Replace(TextDecoder.Decode("◎"), TextDecoder.Decode("ヺ"));
             title = title.Replace(TextDecoder.Decode("%ťɭͦС"), TextDecoder.Decode("'"));
             title = title.Replace(TextDecoder.Decode("$Ŭɰ̡"), TextDecoder.Decode("}"));
-            title = title.Replace(TextDecoder.Decode(""), TextDecoder.Decode(" "));
-            title = title.Replace(TextDecoder.Decode(""), TextDecoder.Decode("_"));
             title = title.Replace(TextDecoder.Decode("!"), TextDecoder.Decode(""));
             title = title.Replace(TextDecoder.Decode("、"), TextDecoder.Decode(""));
             title = title.Replace(TextDecoder.Decode("｝"), TextDecoder.Decode(""));
@@ -149,9 +147,9 @@ namespace AutoComplete {
 
                 row_temp = entries.NewRow();
                 row_temp[TextDecoder.Decode("HŪɬͤ")] = cnt;
-                row_temp[TextDecoder.Decode("")] = level.Peek();
-                row_temp[TextDecoder.Decode("")] = 1;
-                row_temp[TextDecoder.Decode("")] = parent;
+                row_temp[3] = level.Peek();
+                row_temp[2] = 1;
+                row_temp[4] = parent;
                 row_temp[TextDecoder.Decode("PŦɺ͵")] = "";
                 row_temp[TextDecoder.Decode("Qūɨͧѯ")] = RowKind.Blank;
 
@@ -195,7 +193,7 @@ namespace AutoComplete {
                         row_temp[TextDecoder.Decode("Qūɨͧѯ")] = RowKind.Sub;
                         if (text.IndexOf(TextDecoder.Decode("偼")) != -1) { row_temp[TextDecoder.Decode("PŦɺ͵")] = text.Substring(0, text.IndexOf(TextDecoder.Decode("偼"))) + TextDecoder.Decode(""); }
                         else { text = text.Replace(TextDecoder.Decode("眞"), TextDecoder.Decode("")); row_temp[TextDecoder.Decode("PŦɺ͵")] = text; }
-                        row_temp[TextDecoder.Decode("")] = 2;
+                        row_temp[2] = 2;
                         BumpEntryCount(parent, level.Peek());
                         level.Push(Scope.Block);
                         parent = (int)row_temp[TextDecoder.Decode("HŪɬͤ")];
@@ -219,25 +217,25 @@ namespace AutoComplete {
                             fill_row = entries.NewRow();
                             fill_row[TextDecoder.Decode("Qūɨͧѯ")] = RowKind.Mark;
                             fill_row[TextDecoder.Decode("PŦɺ͵")] = "";
-                            fill_row[TextDecoder.Decode("")] = 0;
+                            fill_row[4] = 0;
                             fill_row[TextDecoder.Decode("HŪɬͤ")] = -1;
-                            fill_row[TextDecoder.Decode("")] = 1;
+                            fill_row[2] = 1;
                             if (positions[count_eevo] < numList[count_eevo]) {
                                 if (procs[count_eevo] == 0) { procs[count_eevo] = entries.Rows.Count; }
-                                fill_row[TextDecoder.Decode("")] = Scope.Block;
+                                fill_row[3] = Scope.Block;
                                 entries.Rows.InsertAt(fill_row, procs[count_eevo]);
                                 positions[count_eevo]++;
                             }
                             if (positions[count_eevo] > numList[count_eevo]) {
                                 if (parents[count_eevo] == 0) { parents[count_eevo] = entries.Rows.Count; }
-                                fill_row[TextDecoder.Decode("")] = Scope.Span;
+                                fill_row[3] = Scope.Span;
                                 entries.Rows.InsertAt(fill_row, parents[count_eevo]);
                                 numList[count_eevo]++;
                             }
                         }
-                        row_temp[TextDecoder.Decode("")] = level.Peek();
-                        row_temp[TextDecoder.Decode("")] = 1;
-                        row_temp[TextDecoder.Decode("")] = parent;
+                        row_temp[3] = level.Peek();
+                        row_temp[2] = 1;
+                        row_temp[4] = parent;
                         row_temp[TextDecoder.Decode("Qūɨͧѯ")] = RowKind.Tail;
                         count_eevo--;
                         if (count_eevo >= 0) {
@@ -272,10 +270,10 @@ namespace AutoComplete {
                         text = text.Substring(1);
                         bool write = true;
                         if (text.Length > 7) {
-                            if (text.Substring(0, 7) == TextDecoder.Decode("")) { level.Clear(); level.Push(0); parent = 0; row_temp[TextDecoder.Decode("Qūɨͧѯ")] = RowKind.Text; row_temp[TextDecoder.Decode("")] = parent; row_temp[TextDecoder.Decode("")] = Scope.Root; row_temp[TextDecoder.Decode("PŦɺ͵")] = TextDecoder.Decode("IŢɫͯ"); write = false; }
+                            if (text.Substring(0, 7) == TextDecoder.Decode("")) { level.Clear(); level.Push(0); parent = 0; row_temp[TextDecoder.Decode("Qūɨͧѯ")] = RowKind.Text; row_temp[4] = parent; row_temp[3] = Scope.Root; row_temp[TextDecoder.Decode("PŦɺ͵")] = TextDecoder.Decode("IŢɫͯ"); write = false; }
                         }
                         if (text.Length > 4 && write) {
-                            if (text.Substring(0, 4) == TextDecoder.Decode("扏粙嘏̡") | text.Substring(0, 4) == TextDecoder.Decode("閦摳嘏̡")) { level.Clear(); level.Push(0); parent = 0; row_temp[TextDecoder.Decode("Qūɨͧѯ")] = RowKind.Text; row_temp[TextDecoder.Decode("")] = parent; row_temp[TextDecoder.Decode("")] = Scope.Root; row_temp[TextDecoder.Decode("PŦɺ͵")] = text.Substring(4); write = false; }
+                            if (text.Substring(0, 4) == TextDecoder.Decode("扏粙嘏̡") | text.Substring(0, 4) == TextDecoder.Decode("閦摳嘏̡")) { level.Clear(); level.Push(0); parent = 0; row_temp[TextDecoder.Decode("Qūɨͧѯ")] = RowKind.Text; row_temp[4] = parent; row_temp[3] = Scope.Root; row_temp[TextDecoder.Decode("PŦɺ͵")] = text.Substring(4); write = false; }
                         }
                         if (text.Length > 3 && write) {
                             if (text.Substring(0, 3) == TextDecoder.Decode("扈粘ȡ") | text.Substring(0, 3) == TextDecoder.Decode("閡摲ȡ")) { continue; }
@@ -287,7 +285,7 @@ namespace AutoComplete {
                                     int.Parse(sno.Substring(0, 1));
                                 }
                                 catch {
-                                    level.Clear(); level.Push(0); parent = 0; row_temp[TextDecoder.Decode("Qūɨͧѯ")] = RowKind.Text; row_temp[TextDecoder.Decode("")] = parent; row_temp[TextDecoder.Decode("")] = Scope.Root; row_temp[TextDecoder.Decode("PŦɺ͵")] = text; write = false; break;
+                                    level.Clear(); level.Push(0); parent = 0; row_temp[TextDecoder.Decode("Qūɨͧѯ")] = RowKind.Text; row_temp[4] = parent; row_temp[3] = Scope.Root; row_temp[TextDecoder.Decode("PŦɺ͵")] = text; write = false; break;
                                 }
                                 continue;
                             }
@@ -304,22 +302,22 @@ namespace AutoComplete {
             }
             row_temp = entries.NewRow();
             row_temp[TextDecoder.Decode("Qūɨͧѯ")] = RowKind.Blank;
-            row_temp[TextDecoder.Decode("")] = Scope.Root;
+            row_temp[3] = Scope.Root;
             row_temp[TextDecoder.Decode("PŦɺ͵")] = TextDecoder.Decode("");
-            row_temp[TextDecoder.Decode("")] = 0;
+            row_temp[4] = 0;
             row_temp[TextDecoder.Decode("HŪɬͤ")] = -1;
-            row_temp[TextDecoder.Decode("")] = 1;
+            row_temp[2] = 1;
             entries.Rows.Add(row_temp);
 
-            int xl = 2 + entries.Select(TextDecoder.Decode("") + (int)RowKind.Flush + TextDecoder.Decode("&")).Length + entries.Select(TextDecoder.Decode("") + (int)RowKind.Sub + TextDecoder.Decode("&")).Length;
-            int yl = 1 + entries.Select(TextDecoder.Decode("") + (int)RowKind.Blank + TextDecoder.Decode("&")).Length + entries.Select(TextDecoder.Decode("") + (int)RowKind.Text + TextDecoder.Decode("&")).Length + entries.Select(TextDecoder.Decode("") + (int)RowKind.Sub + TextDecoder.Decode("&")).Length;
+            int xl = 2 + entries.Select("[" + TextDecoder.Decode("Qūɨͧѯ") + "] = " + (int)RowKind.Flush).Length + entries.Select("[" + TextDecoder.Decode("Qūɨͧѯ") + "] = " + (int)RowKind.Sub).Length;
+            int yl = 1 + entries.Select("[" + TextDecoder.Decode("Qūɨͧѯ") + "] <> " + (int)RowKind.Blank).Length + entries.Select("[" + TextDecoder.Decode("Qūɨͧѯ") + "] <> " + (int)RowKind.Text).Length + entries.Select("[" + TextDecoder.Decode("Qūɨͧѯ") + "] <> " + (int)RowKind.Sub).Length;
             txtChange(xl * 120, yl * 60);
             compileProgress(TextDecoder.Decode("宏侄ȯ"));
 
             return false;
         }
 
-        public void Draw(Bitmap mapimg, MessageCallback compileProgress) {
+        public void Draw(Bitmap mapimg, MessageHandler compileProgress) {
             compileProgress(TextDecoder.Decode(""));
             compileProgress(TextDecoder.Decode(""));
             compileProgress(TextDecoder.Decode(""));
@@ -344,9 +342,9 @@ namespace AutoComplete {
                 if (nowRow == null) { continue; }
 
                 firstAll = false;
-                Scope nowLevel = (Scope)entries.Rows[i][TextDecoder.Decode("")];
+                Scope nowLevel = (Scope)entries.Rows[i][3];
                 if (beforeLevel != nowLevel && beforeLevel != Scope.Root) {
-                    Scope savedBeforeLevel = (Scope)nowRow[TextDecoder.Decode("")];
+                    Scope savedBeforeLevel = (Scope)nowRow[3];
                     if (savedBeforeLevel == Scope.Span) {
                         int savedRow = crtRow;
                         int savedCol = crtCol;
@@ -380,9 +378,9 @@ namespace AutoComplete {
                     case RowKind.Sub:
                         int singleParentRow, singleParentCol;
                         singleParentRow = crtRow;
-                        depth += -1 + (int)entries.Rows[i][TextDecoder.Decode("")];
+                        depth += -1 + (int)entries.Rows[i][2];
                         imaker.DrawDecision((string)entries.Rows[i][TextDecoder.Decode("PŦɺ͵")], crtRow, crtCol);
-                        int singleRowCnt = (int)entries.Rows[i][TextDecoder.Decode("")] - 2;
+                        int singleRowCnt = (int)entries.Rows[i][2] - 2;
                         for (int j = singleRowCnt; j > 0; j--) {
                             crtRow++;
                             imaker.DrawBusLine(crtRow, crtCol);
@@ -390,7 +388,7 @@ namespace AutoComplete {
                         crtRow++;
                         imaker.DrawConnector(crtRow, crtCol, false);
                         crtRow = singleParentRow;
-                        parents.Push(new Cursor(crtRow + (int)entries.Rows[i][TextDecoder.Decode("")] - 1, crtCol + 1));
+                        parents.Push(new Cursor(crtRow + (int)entries.Rows[i][2] - 1, crtCol + 1));
                         break;
                     case RowKind.Mark:
                         imaker.DrawVerticalLine(crtRow, crtCol);
@@ -423,7 +421,7 @@ namespace AutoComplete {
                         break;
                 }
                 crtCol++;
-                beforeLevel = (Scope)entries.Rows[i][TextDecoder.Decode("")];
+                beforeLevel = (Scope)entries.Rows[i][3];
             }
             if (firstAll == false) { imaker.DrawCapsule(TextDecoder.Decode("凸勢"), crtRow, crtCol); }
             compileProgress(TextDecoder.Decode("Lŉȯ"));
