@@ -270,6 +270,7 @@ namespace AutoComplete
                 index = this.richTextBox.Find(this.searchTextBox.Text, 0, this.richTextBox.SelectionStart, this.findOptions);
             else
                 index = this.richTextBox.Find(this.searchTextBox.Text, this.richTextBox.SelectionLength + this.richTextBox.SelectionStart, -1, this.findOptions);
+            if (index != -1) this.richTextBox.Select(index, this.searchTextBox.Text.Length); // Mono の Find は見つけた文字列を選択しないため
 
             if (index == -1)
             {

@@ -329,6 +329,7 @@ namespace AutoComplete
                 index = this.richTextBox.Find(this.searchTextBox.Text, 0, this.richTextBox.SelectionStart, this.findOptions);
             else
                 index = this.richTextBox.Find(this.searchTextBox.Text, this.richTextBox.SelectionStart + this.richTextBox.SelectionLength, -1, this.findOptions);
+            if (index != -1) this.richTextBox.Select(index, this.searchTextBox.Text.Length); // Mono の Find は見つけた文字列を選択しないため
 
             return index != -1;
         }
