@@ -735,7 +735,7 @@ namespace AutoComplete
             DialogResult dr = saveFileDialog.ShowDialog();
             if (dr != DialogResult.OK) return false;
             CurrentFile = saveFileDialog.FileName;
-            editor.SaveFile(CurrentFile, RichTextBoxStreamType.PlainText);
+            File.WriteAllText(CurrentFile, editor.Text, System.Text.Encoding.Default); // LoadFile と同じ既定の文字コードで保存する
             editor.Modified = false;
             return true;
         }
@@ -743,7 +743,7 @@ namespace AutoComplete
         private bool SaveCurrentFile()
         {
             if (CurrentFile == "" | isReadOnly) return (BrowseSaveFile());
-            editor.SaveFile(CurrentFile, RichTextBoxStreamType.PlainText);
+            File.WriteAllText(CurrentFile, editor.Text, System.Text.Encoding.Default); // LoadFile と同じ既定の文字コードで保存する
             editor.Modified = false;
             return true;
         }
