@@ -160,25 +160,21 @@ namespace JALRIBEX
                         block = new Block { Mark = '■', Line = lineNo };
                         blocks.Push(block);
                         int colon = IndexOutsideString(body, "：:");
-                        string condition = body;
-                        if (colon >= 0)
+                        if (colon < 0)
                         {
-                            List<string> parts = Split(body.Substring(colon + 1));
-                            if (parts.Count != 3)
-                            {
-                                Error("■ 変数：初期値，条件式，増分 の形ではありません");
-                                break;
-                            }
-                            string variable = Expression(body.Substring(0, colon));
-                            condition = parts[1];
-                            block.Step = variable + " = " + variable + " + (" + Expression(parts[2]) + "); ";
-                            code.Append(structured ? "for (" + variable + " = " + Expression(parts[0]) + "; " + Expression(condition) + "; " + block.Step.TrimEnd(' ', ';') + ") {"
-                                : variable + " = " + Expression(parts[0]) + "; L" + block.Line + ": if (!(" + Expression(condition) + ")) goto E" + block.Line + ";");
+                            code.Append(structured ? "while (" + Expression(body) + ") {" : "L" + block.Line + ": if (!(" + Expression(body) + ")) goto E" + block.Line + ";");
+                            break;
                         }
-                        else
+                        List<string> parts = Split(body.Substring(colon + 1));
+                        if (parts.Count != 3)
                         {
-                            code.Append(structured ? "while (" + Expression(condition) + ") {" : "L" + block.Line + ": if (!(" + Expression(condition) + ")) goto E" + block.Line + ";");
+                            Error("■ 変数：初期値，条件式，増分 の形ではありません");
+                            break;
                         }
+                        string variable = Expression(body.Substring(0, colon));
+                        string first = variable + " = " + Expression(parts[0]), condition = Expression(parts[1]), step = variable + " = " + variable + " + (" + Expression(parts[2]) + ")";
+                        block.Step = step + "; ";
+                        code.Append(structured ? "for (" + first + "; " + condition + "; " + step + ") {" : first + "; L" + block.Line + ": if (!(" + condition + ")) goto E" + block.Line + ";");
                         break;
                     default:
                         Error("行頭の記号 " + line[start] + " は使えません");
