@@ -734,8 +734,8 @@ namespace AutoComplete
             saveFileDialog.FileName = CurrentFile;
             DialogResult dr = saveFileDialog.ShowDialog();
             if (dr != DialogResult.OK) return false;
+            File.WriteAllText(saveFileDialog.FileName, editor.Text, System.Text.Encoding.Default); // LoadFile と同じ既定の文字コードで保存する
             CurrentFile = saveFileDialog.FileName;
-            File.WriteAllText(CurrentFile, editor.Text, System.Text.Encoding.Default); // LoadFile と同じ既定の文字コードで保存する
             editor.Modified = false;
             return true;
         }
