@@ -140,7 +140,8 @@ namespace AutoComplete
         /// </summary>
         private void selectButton_Click(object sender, System.EventArgs e)
         {
-            richTextBox.Select(richTextBox.GetFirstCharIndexFromLine((int)lineNumericUpDown.Value - 1), richTextBox.Lines[(int)lineNumericUpDown.Value - 1].Length);
+            int start = richTextBox.GetFirstCharIndexFromLine((int)lineNumericUpDown.Value - 1), next = richTextBox.GetFirstCharIndexFromLine((int)lineNumericUpDown.Value); // 行番号は折り返しも数える表示行
+            richTextBox.Select(start, richTextBox.Text.Substring(start, (next == -1 ? richTextBox.TextLength : next) - start).TrimEnd('\n').Length);
         }
 
         /// <summary>

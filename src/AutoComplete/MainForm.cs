@@ -880,7 +880,7 @@ namespace AutoComplete
 
     	private void menuEditDelete_Click(object sender, EventArgs e)
         {
-    		editor.SelectedRtf = "";
+    		editor.SelectedText = ""; // Mono は全て選んで SelectedRtf に "" を入れると落ちる
     	}
 
     	private void menuEditFind_Click(object sender, EventArgs e)

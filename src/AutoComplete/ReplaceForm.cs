@@ -344,7 +344,7 @@ namespace AutoComplete
             //
             // 指定の文字列を検索
             //
-            flag = this.richTextBox.SelectedText == this.searchTextBox.Text;
+            flag = string.Equals(this.richTextBox.SelectedText, this.searchTextBox.Text, this.matchCaseCheckBox.Checked ? System.StringComparison.Ordinal : System.StringComparison.OrdinalIgnoreCase);
             if (!flag)
                 flag = this.FindText();
 
@@ -352,6 +352,7 @@ namespace AutoComplete
                 return false;
 
             this.richTextBox.SelectedText = this.replaceTextBox.Text;
+            if (this.upRadioButton.Checked) this.richTextBox.Select(this.richTextBox.SelectionStart - this.replaceTextBox.Text.Length, 0); // 上へは置換えた文字列の前から探す
 
             // もう一度改めて検索
             this.FindText();
@@ -416,7 +417,7 @@ namespace AutoComplete
                 return;
             }
             int count = 0;
-            this.richTextBox.Select(0, 0);
+            this.richTextBox.Select(this.upRadioButton.Checked ? this.richTextBox.TextLength : 0, 0); // 上へ置換えるときは末尾から
             while (this.ReplaceText())
             {
                 count++;

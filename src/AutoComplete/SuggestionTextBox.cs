@@ -19,6 +19,7 @@ namespace AutoComplete {
 			lista.KeyDown += new KeyEventHandler(this.CListuBoxKeydown);
 			lista.SetBounds(0, 0, 200, 90, BoundsSpecified.Size);
 			LanguageOption = RichTextBoxLanguageOptions.UIFonts;
+			WordWrap = false; // GetLineFromCharIndex の行番号で Lines を引くため、表示行と行を揃える
 		}
 
 		void create_list(int n) {
@@ -280,6 +281,7 @@ namespace AutoComplete {
 		//ＫｅｙＤｏｗｎイベント(このテストボックスからイベントを発生させる時)
 		protected override void OnKeyDown(KeyEventArgs e) {
 			mod_a = e.Shift;
+			mod_c = false;
 			if(e.Shift) {
 				if(lista.Visible) {
 					mod = true;
@@ -290,7 +292,7 @@ namespace AutoComplete {
 			} else if(e.Alt) {
 				mod_c = true;
 				return;
-			} else if(e.Control) {
+			} else if(e.Control && e.KeyCode != Keys.Space) {
 				mod_c = true;
 				return;
 			}

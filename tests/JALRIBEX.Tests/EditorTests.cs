@@ -112,6 +112,9 @@ public class EditorTests : IDisposable
         Assert.Equal("c", editor.Text);
         Click(form, "menuEditPaste_Click");
         Assert.Equal("ac", editor.Text);
+        Click(form, "menuEditSelectAll_Click");
+        Click(form, "menuEditDelete_Click");
+        Assert.Equal("", editor.Text);
     }
 
     [Fact]
@@ -143,6 +146,23 @@ public class EditorTests : IDisposable
         Assert.Equal("X cd ab", editor.Text);
         Assert.Equal(5, editor.SelectionStart);
         Assert.Equal("ab", editor.SelectedText);
+
+        editor.Text = "ab AB ab";
+        editor.Select(0, 0);
+        Click(replace, "replaceButton_Click");
+        Click(replace, "replaceButton_Click");
+        Assert.Equal("X X ab", editor.Text);
+
+        editor.Text = "a b a";
+        replace.SearchKey = "a";
+        Field<TextBox>(replace, "replaceTextBox").Text = "aa";
+        Field<RadioButton>(replace, "upRadioButton").Checked = true;
+        Timer answer = new Timer { Interval = 50 };
+        answer.Tick += (sender, e) => { foreach (Form box in Application.OpenForms.Cast<Form>().Where(open => open.Modal).ToArray()) box.Close(); };
+        answer.Start();
+        Click(replace, "replaceAllButton_Click");
+        answer.Dispose();
+        Assert.Equal("aa b aa", editor.Text);
     }
 
     [Fact]
@@ -155,6 +175,30 @@ public class EditorTests : IDisposable
         Field<NumericUpDown>(goTo, "lineNumericUpDown").Value = 2;
         Click(goTo, "selectButton_Click");
         Assert.Equal("two", editor.SelectedText);
+
+        editor.Text = new string('a', 300) + "\ntwo";
+        Click(goTo, "selectButton_Click");
+        Assert.Equal("two", editor.SelectedText);
+        editor.Text = "";
+        Field<NumericUpDown>(goTo, "lineNumericUpDown").Value = 1;
+        Click(goTo, "selectButton_Click");
+        Assert.Equal(0, editor.SelectionLength);
         goTo.Close();
+    }
+
+    [Fact]
+    public void SuggestionListOpensAfterAControlKeyAndTypingGoesOnBelowALongLine()
+    {
+        MethodInfo keyDown = typeof(SuggestionTextBox).GetMethod("OnKeyDown", Private), keyPress = typeof(SuggestionTextBox).GetMethod("OnKeyPress", Private);
+        keyDown.Invoke(editor, new object[] { new KeyEventArgs(Keys.Control | Keys.S) });
+        keyPress.Invoke(editor, new object[] { new KeyPressEventArgs('\x13') });
+        keyDown.Invoke(editor, new object[] { new KeyEventArgs(Keys.A) });
+        keyPress.Invoke(editor, new object[] { new KeyPressEventArgs('a') });
+        Assert.True(Field<ListBox>(editor, "lista").Visible);
+
+        editor.Text = new string('a', 300) + "\nb";
+        editor.Select(editor.TextLength, 0);
+        keyDown.Invoke(editor, new object[] { new KeyEventArgs(Keys.B) });
+        keyPress.Invoke(editor, new object[] { new KeyPressEventArgs('b') });
     }
 }
