@@ -341,7 +341,6 @@ namespace AutoComplete {
                 DataRow nowRow = entries.Rows[i];
                 if (nowRow == null) { continue; }
 
-                firstAll = false;
                 Scope nowLevel = (Scope)entries.Rows[i][3];
                 if (beforeLevel != nowLevel && beforeLevel != Scope.Root) {
                     Scope savedBeforeLevel = (Scope)nowRow[3];
@@ -420,6 +419,7 @@ namespace AutoComplete {
                     default:
                         break;
                 }
+                firstAll = (RowKind)nowRow[TextDecoder.Decode("Qūɨͧѯ")] == RowKind.Keyword; // 終わりを描いたのが直前の行のときだけ残す
                 crtCol++;
                 beforeLevel = (Scope)entries.Rows[i][3];
             }

@@ -64,6 +64,15 @@ public class FlowchartTests
     }
 
     [Fact]
+    public void KeywordRowIsTheEndOfItsProcedure()
+    {
+        Bitmap image = new Bitmap(400, 400);
+        Parse("◊扏粙嘏̡p\nヺ凹勡ȩxx\n◊閦摳嘏̡q\nヺc↑1").Draw(image, message => { });
+        Assert.False(Dark(image, 30, 60 * 3));      // キーワードの後に終わりを重ねない
+        Assert.True(Dark(image, 30, 60 * 6));       // 続けて描いた二つ目の手続きの終わり
+    }
+
+    [Fact]
     public void LoopAndSecondProcedure()
     {
         ScriptDocument document = Parse("◊扏粙嘏̡p\n□a＜10\nヺa↑a＋1\n■\n◊閦摳嘏̡q\nヺc↑1");
