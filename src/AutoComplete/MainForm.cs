@@ -583,10 +583,10 @@ namespace AutoComplete
             this.contextSelectAll.Text = "すべて選択(&A)";
             this.contextSelectAll.Click += new System.EventHandler(this.menuEditSelectAll_Click);
             this.openFileDialog.FileName = "";
-            this.openFileDialog.Filter = "Structure-Focused εditor Document (*.SARAP)|*.SARAP|All Files (*.*)|NM*.*";
+            this.openFileDialog.Filter = "Structure-Focused εditor Document (*.SARAP)|*.SARAP|All Files (*.*)|*.*";
             this.openFileDialog.Title = "";
             this.saveFileDialog.DefaultExt = "SARAP";
-            this.saveFileDialog.Filter = "Structure-Focused εditor Document (*.SARAP)|*.SARAP|All Files (*.*)|NM*.*";
+            this.saveFileDialog.Filter = "Structure-Focused εditor Document (*.SARAP)|*.SARAP|All Files (*.*)|*.*";
             this.saveFileDialog.Title = "";
             this.splitContainer.Dock = System.Windows.Forms.DockStyle.Fill;
             this.splitContainer.Location = new System.Drawing.Point(0, 51);
@@ -688,7 +688,7 @@ namespace AutoComplete
         {
             e.Cancel = !CheckSaveState();
             if (e.Cancel) return;
-            foreach (var child in Children)
+            lock (Children) foreach (var child in Children)
             {
                 child.CloseMainWindow();
             }
@@ -762,9 +762,9 @@ namespace AutoComplete
                 if (value != "")
                 {
                     isReadOnly = (File.GetAttributes(value) & FileAttributes.ReadOnly) == FileAttributes.ReadOnly;
-                    toolSaveAs.Visible = isReadOnly;
-                    toolSave.Visible = !isReadOnly;
                 }
+                toolSaveAs.Visible = isReadOnly;
+                toolSave.Visible = !isReadOnly;
             }
         }
 
@@ -980,7 +980,7 @@ namespace AutoComplete
                 Process child = Process.Start(Application.StartupPath + @"\製作説明\" + "jalribex.html");
                 child.EnableRaisingEvents = true;
                 child.Exited += SubProcess_Exited;
-                Children.Add(child);
+                lock (Children) Children.Add(child);
     		}
             catch (Exception)
             {
@@ -994,7 +994,7 @@ namespace AutoComplete
                 Process child = Process.Start(Application.StartupPath + @"\製作説明\" + "jalribex2_log.txt");
                 child.EnableRaisingEvents = true;
                 child.Exited += SubProcess_Exited;
-                Children.Add(child);
+                lock (Children) Children.Add(child);
             }
             catch (Exception)
             {
@@ -1013,7 +1013,7 @@ namespace AutoComplete
                 Process child = Process.Start(Application.StartupPath + @"\製作説明\" + "JALRIBEX.chm");
                 child.EnableRaisingEvents = true;
                 child.Exited += SubProcess_Exited;
-                Children.Add(child);
+                lock (Children) Children.Add(child);
             }
             catch (Exception)
             {
@@ -1027,7 +1027,7 @@ namespace AutoComplete
 
     	private void SubProcess_Exited(object sender, EventArgs e)
         {
-            Children.RemoveAll(ProcessHasExited);
+            lock (Children) Children.RemoveAll(ProcessHasExited); // Exited は別のスレッドで起きる
     	}
 
     	private void SetUserInterfaceEnabled(bool b)
