@@ -140,8 +140,7 @@ namespace AutoComplete
         /// </summary>
         private void selectButton_Click(object sender, System.EventArgs e)
         {
-            int start = richTextBox.GetFirstCharIndexFromLine((int)lineNumericUpDown.Value - 1), next = richTextBox.GetFirstCharIndexFromLine((int)lineNumericUpDown.Value); // 行番号は折り返しも数える表示行
-            richTextBox.Select(start, richTextBox.Text.Substring(start, (next == -1 ? richTextBox.TextLength : next) - start).TrimEnd('\n').Length);
+            richTextBox.Select(richTextBox.GetFirstCharIndexFromLine((int)lineNumericUpDown.Value - 1), richTextBox.Lines.Length == 0 ? 0 : richTextBox.Lines[(int)lineNumericUpDown.Value - 1].Length);
         }
 
         /// <summary>
