@@ -12,7 +12,6 @@ namespace AutoComplete
         private Bitmap canvas;
         private Graphics graphics;
         private static Pen arrowPen = null;
-        #region -- 追加部分 --
         public System.Drawing.Rectangle GetBodyRectangle(int x, int y)
         {
             // フローチャート図形のサイズ
@@ -21,7 +20,6 @@ namespace AutoComplete
             // 2行連続できるよう、テキスト位置は多めに設定する。
             return new Rectangle(x + cx, y, 96, cy);
         }
-        #endregion // ~ 追加部分
         public ShapeDrawer(Bitmap img)
         {
             canvas = img;
@@ -39,17 +37,14 @@ namespace AutoComplete
         }
 
         static Font textFont = new Font(TextDecoder.kz("AŘȪ͜сԧفݪࡰ५੫ୢ"), 10);
-        #region -- 変更部分 --
         static StringFormat textFormat = new StringFormat()
         {
             LineAlignment = StringAlignment.Center,
             Alignment = StringAlignment.Center,
             FormatFlags = StringFormatFlags.FitBlackBox
         };
-        #endregion // ~ 変更部分
         public void DrawTerminator(string text, int x, int y)
         {
-            #region -- お試し部分 --
             x = 135 * x;
             y = 60 * y;
 
@@ -69,10 +64,8 @@ namespace AutoComplete
             graphics.DrawString(text, textFont, Brushes.Black, GetBodyRectangle(x, y), textFormat);
             // 下に矢印
             graphics.DrawLine(Pens.Black, x + 60, y + cy, x + 60, y + 60);
-            #endregion // ~ お試し部分
         }
 
-        #region -- 追加部分 --
         // 始端のみ
         public void DrawCapsule(string text, int x, int y)
         {
@@ -333,6 +326,5 @@ namespace AutoComplete
 
             graphics.DrawString(text, textFont, Brushes.Black, GetBodyRectangle(x, y + 24), textFormat);
         }
-        #endregion // ~ 追加部分
     }
 }
