@@ -311,7 +311,7 @@ namespace AutoComplete {
 
             int xl = 2 + entries.Select("[" + TextDecoder.Decode("Qūɨͧѯ") + "] = " + (int)RowKind.Flush).Length + entries.Select("[" + TextDecoder.Decode("Qūɨͧѯ") + "] = " + (int)RowKind.Sub).Length;
             int yl = 1 + entries.Select("[" + TextDecoder.Decode("Qūɨͧѯ") + "] <> " + (int)RowKind.Blank).Length + entries.Select("[" + TextDecoder.Decode("Qūɨͧѯ") + "] <> " + (int)RowKind.Text).Length + entries.Select("[" + TextDecoder.Decode("Qūɨͧѯ") + "] <> " + (int)RowKind.Sub).Length;
-            txtChange(xl * 120, yl * 60);
+            txtChange(xl * ShapeDrawer.ShapeWidth, yl * ShapeDrawer.CellHeight);
             compileProgress(TextDecoder.Decode("宏侄ȯ"));
 
             return false;

@@ -45,8 +45,8 @@ namespace AutoComplete
         };
         public void DrawTerminator(string text, int x, int y)
         {
-            x = 135 * x;
-            y = 60 * y;
+            x = (ShapeWidth + LeadLength) * x;
+            y = CellHeight * y;
 
             const int cy = 42;
             const int cx = 96;
@@ -63,14 +63,14 @@ namespace AutoComplete
             graphics.DrawLine(Pens.Black, elp1.X + (int)(start_end_length * 0.5), elp1.Y + cy, elp2.X + (int)(start_end_length * 0.5), elp2.Y + cy);
             graphics.DrawString(text, textFont, Brushes.Black, GetBodyRectangle(x, y), textFormat);
             // 下に矢印
-            graphics.DrawLine(Pens.Black, x + 60, y + cy, x + 60, y + 60);
+            graphics.DrawLine(Pens.Black, x + 60, y + cy, x + 60, y + CellHeight);
         }
 
         // 始端のみ
         public void DrawCapsule(string text, int x, int y)
         {
-            x = 135 * x;
-            y = 60 * y;
+            x = (ShapeWidth + LeadLength) * x;
+            y = CellHeight * y;
 
             const int cy = 42;
             const int cx = 96;
@@ -91,53 +91,53 @@ namespace AutoComplete
         // 処理
         public void DrawBox(string text, int x, int y)
         {
-            x = 135 * x;
-            y = 60 * y;
+            x = (ShapeWidth + LeadLength) * x;
+            y = CellHeight * y;
 
             const int cy = 42;
-            const int cx = 120;
+            const int cx = ShapeWidth;
 
             graphics.DrawRectangle(Pens.Black, x, y, cx, cy);
             // 下に矢印
-            graphics.DrawLine(Pens.Black, x + 60, y + cy, x + 60, y + 60);
+            graphics.DrawLine(Pens.Black, x + 60, y + cy, x + 60, y + CellHeight);
             graphics.DrawString(text, textFont, Brushes.Black, GetBodyRectangle(x, y), textFormat);
         }
 
         // 入力
         public void DrawTrapezoid(string text, int x, int y)
         {
-            x = 135 * x;
-            y = 60 * y;
+            x = (ShapeWidth + LeadLength) * x;
+            y = CellHeight * y;
 
             const int cy = 42;
 
             const int before = 12;
             const int after = 108;
-            graphics.DrawLine(Pens.Black, x + before, y, x + 120, y);
+            graphics.DrawLine(Pens.Black, x + before, y, x + ShapeWidth, y);
             graphics.DrawLine(Pens.Black, x + before, y, x, y + cy);
             graphics.DrawLine(Pens.Black, x, y + cy, x + after, y + cy);
-            graphics.DrawLine(Pens.Black, x + 120, y, x + after, y + cy);
+            graphics.DrawLine(Pens.Black, x + ShapeWidth, y, x + after, y + cy);
 
-            graphics.DrawLine(Pens.Black, x + 60, y + cy, x + 60, y + 60);
+            graphics.DrawLine(Pens.Black, x + 60, y + cy, x + 60, y + CellHeight);
             graphics.DrawString(text, textFont, Brushes.Black, GetBodyRectangle(x, y), textFormat);
         }
 
         // 判断
         public void DrawDecision(string text, int x, int y)
         {
-            x = 135 * x;
-            y = 60 * y;
+            x = (ShapeWidth + LeadLength) * x;
+            y = CellHeight * y;
 
             const int ofstx1 = 60;
             const int ofsty1 = 42;
             const int ofsty2 = (int)(ofsty1 * 0.5);
             graphics.DrawLine(Pens.Black, x + ofstx1, y, x, y + ofsty2);
-            graphics.DrawLine(Pens.Black, x + ofstx1, y, x + 120, y + ofsty2);
+            graphics.DrawLine(Pens.Black, x + ofstx1, y, x + ShapeWidth, y + ofsty2);
             graphics.DrawLine(Pens.Black, x, y + ofsty2, x + ofstx1, y + ofsty1);
-            graphics.DrawLine(Pens.Black, x + 120, y + ofsty2, x + ofstx1, y + ofsty1);
+            graphics.DrawLine(Pens.Black, x + ShapeWidth, y + ofsty2, x + ofstx1, y + ofsty1);
 
 
-            graphics.DrawLine(Pens.Black, x + 60, y + ofsty1, x + 60, y + 60);
+            graphics.DrawLine(Pens.Black, x + 60, y + ofsty1, x + 60, y + CellHeight);
             graphics.DrawString(text, textFont, Brushes.Black, GetBodyRectangle(x, y), textFormat);
             graphics.DrawString("<真>", textFont, Brushes.Blue, x + 60 + 5, y + ofsty1);
             graphics.DrawString("<偽>", textFont, Brushes.Red, x + 144, y + ofsty2 - 15);
@@ -146,82 +146,82 @@ namespace AutoComplete
 
         public void DrawConnector(int x, int y, bool last)
         {
-            x = 135 * x;
-            y = 60 * y;
+            x = (ShapeWidth + LeadLength) * x;
+            y = CellHeight * y;
 
             const int ofsty1 = 42;
             const int ofsty2 = (int)(ofsty1 * 0.5);
             
             // 横棒
-            graphics.DrawLine(Pens.Black, x - 15, y + ofsty2, x + 60, y + ofsty2);
+            graphics.DrawLine(Pens.Black, x - LeadLength, y + ofsty2, x + 60, y + ofsty2);
             
-            graphics.DrawLine(last ? arrowPen : Pens.Black, x + 60, y + ofsty2, x + 60, y + 60);
+            graphics.DrawLine(last ? arrowPen : Pens.Black, x + 60, y + ofsty2, x + 60, y + CellHeight);
         }
 
 
         public void DrawBusLine(int x, int y)
         {
-            x = 135 * x;
-            y = 60 * y;
+            x = (ShapeWidth + LeadLength) * x;
+            y = CellHeight * y;
 
             const int ofsty1 = 42;
             const int ofsty2 = (int)(ofsty1 * 0.5);
 
-            graphics.DrawLine(Pens.Black, x - 15, y + ofsty2, x + 120, y + ofsty2);
+            graphics.DrawLine(Pens.Black, x - LeadLength, y + ofsty2, x + ShapeWidth, y + ofsty2);
         }
 
 
         public void DrawVerticalLine(int x, int y)
         {
-            x = 135 * x;
-            y = 60 * y;
+            x = (ShapeWidth + LeadLength) * x;
+            y = CellHeight * y;
 
-            graphics.DrawLine(Pens.Black, x + 60, y, x + 60, y + 60);
+            graphics.DrawLine(Pens.Black, x + 60, y, x + 60, y + CellHeight);
         }
 
 
         public void DrawTeeDown(int x, int y)
         {
-            x = 135 * x;
-            y = 60 * y;
+            x = (ShapeWidth + LeadLength) * x;
+            y = CellHeight * y;
 
             const int ofsty1 = 42;
             const int ofsty2 = (int)(ofsty1 * 0.5);
 
             graphics.DrawLine(Pens.Black, x + 60, y, x + 60, y + ofsty2);
-            graphics.DrawLine(Pens.Black, x - 15, y + ofsty2, x + 120, y + ofsty2);
+            graphics.DrawLine(Pens.Black, x - LeadLength, y + ofsty2, x + ShapeWidth, y + ofsty2);
         }
 
         public void DrawTeeUp(int x, int y)
         {
-            x = 135 * x;
-            y = 60 * y;
+            x = (ShapeWidth + LeadLength) * x;
+            y = CellHeight * y;
 
             const int ofsty1 = 42;
             const int ofsty2 = (int)(ofsty1 * 0.5);
 
             graphics.DrawLine(Pens.Black, x + 60, y, x + 60, y + ofsty2);
-            graphics.DrawLine(Pens.Black, x - 15, y + ofsty2, x + 60, y + ofsty2);
+            graphics.DrawLine(Pens.Black, x - LeadLength, y + ofsty2, x + 60, y + ofsty2);
         }
 
         public void DrawHighlightedJoin(int x, int y)
         {
-            x = 135 * x;
-            y = 60 * y;
+            x = (ShapeWidth + LeadLength) * x;
+            y = CellHeight * y;
 
             const int ofsty1 = 42;
             const int ofsty2 = (int)(ofsty1 * 0.5);
 
-            graphics.DrawLine(arrowPen, x + 120, y + ofsty2, x + 60, y + ofsty2);
-            graphics.DrawLine(Pens.Black, x + 60, y, x + 60, y + 60);
+            graphics.DrawLine(arrowPen, x + ShapeWidth, y + ofsty2, x + 60, y + ofsty2);
+            graphics.DrawLine(Pens.Black, x + 60, y, x + 60, y + CellHeight);
         }
 
 
         // 繰り返し
         public void DrawHouse(string text, int x, int y)
         {
-            x = 135 * x;
-            y = 60 * y;
+            x = (ShapeWidth + LeadLength) * x;
+            y = CellHeight * y;
 
             const int cy = 42;
             const int cx = 96;
@@ -231,14 +231,14 @@ namespace AutoComplete
             const int starty = 12;
             graphics.DrawLine(Pens.Black, x+ start_end_length, y, x + cx, y);
             graphics.DrawLine(Pens.Black, x + start_end_length, y, x, y + starty);
-            graphics.DrawLine(Pens.Black, x + cx, y, x + 120, y + starty);
+            graphics.DrawLine(Pens.Black, x + cx, y, x + ShapeWidth, y + starty);
             graphics.DrawLine(Pens.Black, x, y + starty, x, y + cy);
-            graphics.DrawLine(Pens.Black, x + 120, y + starty, x + 120, y + cy);
-            graphics.DrawLine(Pens.Black, x, y + cy, x + 120, y + cy);
+            graphics.DrawLine(Pens.Black, x + ShapeWidth, y + starty, x + ShapeWidth, y + cy);
+            graphics.DrawLine(Pens.Black, x, y + cy, x + ShapeWidth, y + cy);
 
 
             // 下に矢印
-            graphics.DrawLine(Pens.Black, x + 60, y + cy, x + 60, y + 60);
+            graphics.DrawLine(Pens.Black, x + 60, y + cy, x + 60, y + CellHeight);
 
 
 
@@ -247,8 +247,8 @@ namespace AutoComplete
 
         public void DrawInvertedHouse(string text, int x, int y)
         {
-            x = 135 * x;
-            y = 60 * y;
+            x = (ShapeWidth + LeadLength) * x;
+            y = CellHeight * y;
 
             const int cy = 42;
             const int cx = 96;
@@ -256,16 +256,16 @@ namespace AutoComplete
             const int start_end_length = 24;
 
             const int starty = 30;
-            graphics.DrawLine(Pens.Black, x , y, x + 120, y);
+            graphics.DrawLine(Pens.Black, x , y, x + ShapeWidth, y);
             graphics.DrawLine(Pens.Black, x , y, x , y + starty);
-            graphics.DrawLine(Pens.Black, x + 120, y, x + 120, y + starty);
+            graphics.DrawLine(Pens.Black, x + ShapeWidth, y, x + ShapeWidth, y + starty);
             graphics.DrawLine(Pens.Black, x, y + starty, x + start_end_length, y + cy);
-            graphics.DrawLine(Pens.Black, x + 120, y + starty, x + cx, y + cy);
+            graphics.DrawLine(Pens.Black, x + ShapeWidth, y + starty, x + cx, y + cy);
             graphics.DrawLine(Pens.Black, x + start_end_length, y + cy, x + cx, y + cy);
 
 
             // 下に矢印
-            graphics.DrawLine(Pens.Black, x + 60, y + cy, x + 60, y + 60);
+            graphics.DrawLine(Pens.Black, x + 60, y + cy, x + 60, y + CellHeight);
 
 
 
@@ -275,11 +275,11 @@ namespace AutoComplete
 
         public void DrawStorage(string text, int x, int y)
         {
-            x = 135 * x;
-            y = 60 * y;
+            x = (ShapeWidth + LeadLength) * x;
+            y = CellHeight * y;
 
             const int cy = 42;
-            const int cx = 120;
+            const int cx = ShapeWidth;
 
             const int startx = 12;
             const int after = 108;
@@ -288,7 +288,7 @@ namespace AutoComplete
             graphics.DrawLine(Pens.Black, x + after, y, x + after, y + cy);
 
             // 下に矢印
-            graphics.DrawLine(Pens.Black, x + 60, y + cy, x + 60, y + 60);
+            graphics.DrawLine(Pens.Black, x + 60, y + cy, x + 60, y + CellHeight);
             graphics.DrawString(text, textFont, Brushes.Black, GetBodyRectangle(x, y), textFormat);
         }
 
@@ -296,21 +296,21 @@ namespace AutoComplete
         /* 状態 */
         public void DrawCircleNode(string text, int x, int y)
         {
-            x = 135 * x;
-            y = 60 * y;
+            x = (ShapeWidth + LeadLength) * x;
+            y = CellHeight * y;
 
             int r = 30;
             graphics.DrawEllipse(Pens.Black, x + (int)(60 - (r*0.5)), y + 6, r, r);
 
             // 下に矢印
-            graphics.DrawLine(Pens.Black, x + 60, y + 6 + r, x + 60, y + 60);
+            graphics.DrawLine(Pens.Black, x + 60, y + 6 + r, x + 60, y + CellHeight);
             graphics.DrawString(text, textFont, Brushes.Black, GetBodyRectangle(x, y), textFormat);
         }
 
         public void DrawCircleTop(string text, int x, int y)
         {
-            x = 135 * x;
-            y = 60 * y;
+            x = (ShapeWidth + LeadLength) * x;
+            y = CellHeight * y;
 
             int r = 30;
             graphics.DrawEllipse(Pens.Black, x + (int)(60 - (r * 0.5)), y + 6, r, r);
@@ -321,8 +321,8 @@ namespace AutoComplete
         /* ただ表示 */
         public void DrawLabel(string text, int x, int y)
         {
-            x = 135 * x;
-            y = 60 * y;
+            x = (ShapeWidth + LeadLength) * x;
+            y = CellHeight * y;
 
             graphics.DrawString(text, textFont, Brushes.Black, GetBodyRectangle(x, y + 24), textFormat);
         }
