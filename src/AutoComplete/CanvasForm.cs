@@ -48,16 +48,16 @@ namespace AutoComplete
         /// <summary>
         /// ターゲットとなるファイル編集  fn - ファイル名 , ac - LogをPrintするactionクラス
         /// </summary>
-        /// <param name="pseudoFile"></param>
+        /// <param name="script"></param>
         /// <param name="ac"></param>
-        public bool RunCommand(string pseudoFile, MessageHandler ac)
+        public bool RunCommand(string script, MessageHandler ac)
         {
 
             ac("FCクラスを初期化中 ...");
             // 結果イメージ图を表示
-            if (_pseudo.VerifyKey(pseudoFile))
+            if (_pseudo.HasChanged(script))
             {
-                _pseudo.Parse(pseudoFile, new ResizeHandler(ResizeCanvas), ac);
+                _pseudo.Parse(script, new ResizeHandler(ResizeCanvas), ac);
             }
             
             _pseudo.Draw(image, ac);

@@ -23,7 +23,7 @@ namespace AutoComplete {
             entries.Columns.Add(TextDecoder.Decode("PŦɺ͵"), typeof(string));
             entries.TableName = TextDecoder.Decode("");
         }
-        public bool VerifyKey(string source) {
+        public bool HasChanged(string source) {
             if (lastHash == null) { return true; }
             byte[] inputBytes = System.Text.Encoding.UTF8.GetBytes(source);
             byte[] hash = new System.Security.Cryptography.MD5CryptoServiceProvider().ComputeHash(inputBytes);
@@ -33,9 +33,9 @@ namespace AutoComplete {
             return false;
         }
         public int FindEntryIndex(int idx) {
-            DataRow[] row1 = entries.Select("[" + TextDecoder.Decode("HŪɬͤ") + "] = " + idx.ToString());
-            if (row1 == null || row1.Length == 0) { return -1; }
-            return (int)row1[0][4];
+            DataRow[] rows = entries.Select("[" + TextDecoder.Decode("HŪɬͤ") + "] = " + idx.ToString());
+            if (rows == null || rows.Length == 0) { return -1; }
+            return (int)rows[0][4];
         }
         public void BumpEntryCount(int idx, Scope current_level) {
             while (idx > 0) {
@@ -50,43 +50,43 @@ namespace AutoComplete {
                 idx = FindEntryIndex(idx);
             }
         }
-        public bool Parse(string title, ResizeHandler txtChange, MessageHandler compileProgress) {
+        public bool Parse(string script, ResizeHandler resize, MessageHandler compileProgress) {
             entries.Clear();
-            byte[] inputBytes = System.Text.Encoding.UTF8.GetBytes(title);
+            byte[] inputBytes = System.Text.Encoding.UTF8.GetBytes(script);
             lastHash = new System.Security.Cryptography.MD5CryptoServiceProvider().ComputeHash(inputBytes);
             compileProgress(TextDecoder.Decode(""));
             compileProgress(TextDecoder.Decode(""));
             compileProgress(TextDecoder.Decode(""));
             compileProgress(TextDecoder.Decode(""));
 
-            title = title.Replace(TextDecoder.Decode("-ī"), TextDecoder.Decode("z"));
-            title = title.Replace(TextDecoder.Decode("(Į"), TextDecoder.Decode("|"));
-            title = title.Replace(TextDecoder.Decode("<"), TextDecoder.Decode("＜"));
-            title = title.Replace(TextDecoder.Decode(">ļ"), TextDecoder.Decode("≧"));
-            title = title.Replace(TextDecoder.Decode("<ļ"), TextDecoder.Decode("≦"));
-            title = title.Replace(TextDecoder.Decode("."), TextDecoder.Decode("ö"));
-            title = title.Replace(TextDecoder.Decode("+"), TextDecoder.Decode("Ö"));
-            title = title.Replace(TextDecoder.Decode("*"), TextDecoder.Decode("＊"));
-            title = title.Replace(TextDecoder.Decode("?"), TextDecoder.Decode("？"));
-            title = title.Replace(TextDecoder.Decode("="), TextDecoder.Decode("＝"));
-            title = title.Replace(TextDecoder.Decode(","), TextDecoder.Decode("，"));
-            title = title.Replace(TextDecoder.Decode("◎"), TextDecoder.Decode("ヺ"));
-            title = title.Replace(TextDecoder.Decode("%ťɭͦС"), TextDecoder.Decode("'"));
-            title = title.Replace(TextDecoder.Decode("$Ŭɰ̡"), TextDecoder.Decode("}"));
-            title = title.Replace(TextDecoder.Decode("!"), TextDecoder.Decode(""));
-            title = title.Replace(TextDecoder.Decode("、"), TextDecoder.Decode(""));
-            title = title.Replace(TextDecoder.Decode("｝"), TextDecoder.Decode(""));
-            title = title.Replace(TextDecoder.Decode(";"), TextDecoder.Decode("!"));
-            title = title.Replace(TextDecoder.Decode("；"), TextDecoder.Decode("!"));
-            title = title.Replace(TextDecoder.Decode("\b"), TextDecoder.Decode(""));
-            title = title.Replace(TextDecoder.Decode("'"), TextDecoder.Decode("%ťɭͦС"));
-            title = title.Replace(TextDecoder.Decode("}"), TextDecoder.Decode("$Ŭɰ̡"));
-            title = title.Replace(TextDecoder.Decode(" "), TextDecoder.Decode(""));
-            title = title.Replace(TextDecoder.Decode("_"), TextDecoder.Decode(""));
+            script = script.Replace(TextDecoder.Decode("-ī"), TextDecoder.Decode("z"));
+            script = script.Replace(TextDecoder.Decode("(Į"), TextDecoder.Decode("|"));
+            script = script.Replace(TextDecoder.Decode("<"), TextDecoder.Decode("＜"));
+            script = script.Replace(TextDecoder.Decode(">ļ"), TextDecoder.Decode("≧"));
+            script = script.Replace(TextDecoder.Decode("<ļ"), TextDecoder.Decode("≦"));
+            script = script.Replace(TextDecoder.Decode("."), TextDecoder.Decode("ö"));
+            script = script.Replace(TextDecoder.Decode("+"), TextDecoder.Decode("Ö"));
+            script = script.Replace(TextDecoder.Decode("*"), TextDecoder.Decode("＊"));
+            script = script.Replace(TextDecoder.Decode("?"), TextDecoder.Decode("？"));
+            script = script.Replace(TextDecoder.Decode("="), TextDecoder.Decode("＝"));
+            script = script.Replace(TextDecoder.Decode(","), TextDecoder.Decode("，"));
+            script = script.Replace(TextDecoder.Decode("◎"), TextDecoder.Decode("ヺ"));
+            script = script.Replace(TextDecoder.Decode("%ťɭͦС"), TextDecoder.Decode("'"));
+            script = script.Replace(TextDecoder.Decode("$Ŭɰ̡"), TextDecoder.Decode("}"));
+            script = script.Replace(TextDecoder.Decode("!"), TextDecoder.Decode(""));
+            script = script.Replace(TextDecoder.Decode("、"), TextDecoder.Decode(""));
+            script = script.Replace(TextDecoder.Decode("｝"), TextDecoder.Decode(""));
+            script = script.Replace(TextDecoder.Decode(";"), TextDecoder.Decode("!"));
+            script = script.Replace(TextDecoder.Decode("；"), TextDecoder.Decode("!"));
+            script = script.Replace(TextDecoder.Decode("\b"), TextDecoder.Decode(""));
+            script = script.Replace(TextDecoder.Decode("'"), TextDecoder.Decode("%ťɭͦС"));
+            script = script.Replace(TextDecoder.Decode("}"), TextDecoder.Decode("$Ŭɰ̡"));
+            script = script.Replace(TextDecoder.Decode(" "), TextDecoder.Decode(""));
+            script = script.Replace(TextDecoder.Decode("_"), TextDecoder.Decode(""));
 
             DataRow row_temp;
             DataRow fill_row;
-            System.IO.StringReader strbuf = new System.IO.StringReader(title);
+            System.IO.StringReader strbuf = new System.IO.StringReader(script);
             compileProgress(TextDecoder.Decode(""));
 
             string text;
@@ -97,7 +97,7 @@ namespace AutoComplete {
             List<int> numList = new List<int>();
             List<int> parents = new List<int>();
             List<int> procs = new List<int>();
-            int count_eevo = -1;
+            int decision = -1;
 
             bool new_format = false;
 
@@ -202,52 +202,52 @@ namespace AutoComplete {
                         numList.Add(0);
                         procs.Add(0);
                         parents.Add(0);
-                        count_eevo++;
+                        decision++;
                         break;
                     case 2:
                         level.Pop();
                         level.Push(Scope.Span);
-                        numList[count_eevo] = 0;
-                        procs[count_eevo] = entries.Rows.Count;
+                        numList[decision] = 0;
+                        procs[decision] = entries.Rows.Count;
                         continue;
                     case 3:
                         level.Pop();
                         parent = FindEntryIndex(parent);
-                        while (positions[count_eevo] != numList[count_eevo]) {
+                        while (positions[decision] != numList[decision]) {
                             fill_row = entries.NewRow();
                             fill_row[TextDecoder.Decode("Qūɨͧѯ")] = RowKind.Mark;
                             fill_row[TextDecoder.Decode("PŦɺ͵")] = "";
                             fill_row[4] = 0;
                             fill_row[TextDecoder.Decode("HŪɬͤ")] = -1;
                             fill_row[2] = 1;
-                            if (positions[count_eevo] < numList[count_eevo]) {
-                                if (procs[count_eevo] == 0) { procs[count_eevo] = entries.Rows.Count; }
+                            if (positions[decision] < numList[decision]) {
+                                if (procs[decision] == 0) { procs[decision] = entries.Rows.Count; }
                                 fill_row[3] = Scope.Block;
-                                entries.Rows.InsertAt(fill_row, procs[count_eevo]);
-                                positions[count_eevo]++;
+                                entries.Rows.InsertAt(fill_row, procs[decision]);
+                                positions[decision]++;
                             }
-                            if (positions[count_eevo] > numList[count_eevo]) {
-                                if (parents[count_eevo] == 0) { parents[count_eevo] = entries.Rows.Count; }
+                            if (positions[decision] > numList[decision]) {
+                                if (parents[decision] == 0) { parents[decision] = entries.Rows.Count; }
                                 fill_row[3] = Scope.Span;
-                                entries.Rows.InsertAt(fill_row, parents[count_eevo]);
-                                numList[count_eevo]++;
+                                entries.Rows.InsertAt(fill_row, parents[decision]);
+                                numList[decision]++;
                             }
                         }
                         row_temp[3] = level.Peek();
                         row_temp[2] = 1;
                         row_temp[4] = parent;
                         row_temp[TextDecoder.Decode("Qūɨͧѯ")] = RowKind.Tail;
-                        count_eevo--;
-                        if (count_eevo >= 0) {
+                        decision--;
+                        if (decision >= 0) {
                             switch (level.Peek()) {
-                                case Scope.Block: positions[count_eevo] += positions[count_eevo + 1] + 1; break;
-                                case Scope.Span: numList[count_eevo] += numList[count_eevo + 1] + 1; break;
+                                case Scope.Block: positions[decision] += positions[decision + 1] + 1; break;
+                                case Scope.Span: numList[decision] += numList[decision + 1] + 1; break;
                             }
                         }
-                        positions.RemoveAt(count_eevo + 1);
-                        numList.RemoveAt(count_eevo + 1);
-                        procs.RemoveAt(count_eevo + 1);
-                        parents.RemoveAt(count_eevo + 1);
+                        positions.RemoveAt(decision + 1);
+                        numList.RemoveAt(decision + 1);
+                        procs.RemoveAt(decision + 1);
+                        parents.RemoveAt(decision + 1);
                         break;
                     case 4:
                         text = text.Substring(1);
@@ -294,8 +294,8 @@ namespace AutoComplete {
                 }
 
                 switch (level.Peek()) {
-                    case Scope.Block: positions[count_eevo]++; break;
-                    case Scope.Span: numList[count_eevo]++; break;
+                    case Scope.Block: positions[decision]++; break;
+                    case Scope.Span: numList[decision]++; break;
                 }
 
                 if ((RowKind)row_temp[TextDecoder.Decode("Qūɨͧѯ")] != RowKind.Blank) { entries.Rows.Add(row_temp); }
@@ -311,7 +311,7 @@ namespace AutoComplete {
 
             int xl = 2 + entries.Select("[" + TextDecoder.Decode("Qūɨͧѯ") + "] = " + (int)RowKind.Flush).Length + entries.Select("[" + TextDecoder.Decode("Qūɨͧѯ") + "] = " + (int)RowKind.Sub).Length;
             int yl = 1 + entries.Select("[" + TextDecoder.Decode("Qūɨͧѯ") + "] <> " + (int)RowKind.Blank).Length + entries.Select("[" + TextDecoder.Decode("Qūɨͧѯ") + "] <> " + (int)RowKind.Text).Length + entries.Select("[" + TextDecoder.Decode("Qūɨͧѯ") + "] <> " + (int)RowKind.Sub).Length;
-            txtChange(xl * ShapeDrawer.ShapeWidth, yl * ShapeDrawer.CellHeight);
+            resize(xl * ShapeDrawer.ShapeWidth, yl * ShapeDrawer.CellHeight);
             compileProgress(TextDecoder.Decode("宏侄ȯ"));
 
             return false;
@@ -333,8 +333,8 @@ namespace AutoComplete {
             int depth = 0;
             Scope beforeLevel = Scope.Root;
             Stack<Cursor> parents = new Stack<Cursor>();
-            int forSingle = 1;
-            Stack<int> groupParents = new Stack<int>();
+            int loopNumber = 1;
+            Stack<int> openLoops = new Stack<int>();
             parents.Push(new Cursor(0, 0));
             int crtRow = 0, crtCol = 0;
             for (i = 0; i < entries.Rows.Count; i++) {
@@ -343,8 +343,7 @@ namespace AutoComplete {
 
                 Scope nowLevel = (Scope)entries.Rows[i][3];
                 if (beforeLevel != nowLevel && beforeLevel != Scope.Root) {
-                    Scope savedBeforeLevel = (Scope)nowRow[3];
-                    if (savedBeforeLevel == Scope.Span) {
+                    if (nowLevel == Scope.Span) {
                         int savedRow = crtRow;
                         int savedCol = crtCol;
                         parents.Pop().Fetch(ref crtRow, ref crtCol);
@@ -404,12 +403,12 @@ namespace AutoComplete {
                         imaker.DrawHighlightedJoin(crtRow, crtCol);
                         break;
                     case RowKind.Link:
-                        groupParents.Push(forSingle);
-                        imaker.DrawHouse(TextDecoder.Decode("ヨㇾ㋖") + forSingle + TextDecoder.Decode("\v") + (string)entries.Rows[i][TextDecoder.Decode("PŦɺ͵")], crtRow, crtCol);
-                        forSingle++;
+                        openLoops.Push(loopNumber);
+                        imaker.DrawHouse(TextDecoder.Decode("ヨㇾ㋖") + loopNumber + TextDecoder.Decode("\v") + (string)entries.Rows[i][TextDecoder.Decode("PŦɺ͵")], crtRow, crtCol);
+                        loopNumber++;
                         break;
                     case RowKind.Tag:
-                        imaker.DrawInvertedHouse(TextDecoder.Decode("ヨㇾ㋖") + groupParents.Pop() + TextDecoder.Decode("\v") + (string)entries.Rows[i][TextDecoder.Decode("PŦɺ͵")], crtRow, crtCol);
+                        imaker.DrawInvertedHouse(TextDecoder.Decode("ヨㇾ㋖") + openLoops.Pop() + TextDecoder.Decode("\v") + (string)entries.Rows[i][TextDecoder.Decode("PŦɺ͵")], crtRow, crtCol);
                         break;
                     case RowKind.Flush:
                         imaker.DrawStorage((string)entries.Rows[i][TextDecoder.Decode("PŦɺ͵")], crtRow, crtCol);
