@@ -97,12 +97,12 @@ namespace AutoComplete
     	string currentFilePath = "";
         private bool isReadOnly;
     	private bool uiEnabled = true;
-    	bool OldCanCopy = true;
+    	bool OldCanRedo = true;
     	bool OldCanUndo = true;
     	bool OldCanCutCopyDelete = true;
         FindForm SearchForm;
         ReplaceForm ReplaceForm;
-        Pseudo_Compiler CompileForm;
+        Pseudo_Compiler Compiler;
         CanvasForm AutomatonForm;
 
     	protected override void Dispose(bool disposing)
@@ -673,7 +673,7 @@ namespace AutoComplete
             this.InitializeComponent();
             this.SearchForm = new FindForm(editor);
             this.ReplaceForm = new ReplaceForm(editor);
-            this.CompileForm = new JALRIBEX.Pseudo_Compiler();
+            this.Compiler = new JALRIBEX.Pseudo_Compiler();
             this.AutomatonForm = new CanvasForm();
         }
 
@@ -932,11 +932,11 @@ namespace AutoComplete
         {
             SetRunning(true);
             outputList.Items.Clear();
-            if (CompileForm.CompileScript(editor.Text, CompileMode.Pseudo_Compile_Mode_Analysis, AppendOutput))
+            if (Compiler.CompileScript(editor.Text, CompileMode.Pseudo_Compile_Mode_Analysis, AppendOutput))
             {
                 // 解析に成功したら出力をクリアして実行
                 outputList.Items.Clear();
-                CompileForm.RunCompiledProgram(AppendOutput);
+                Compiler.RunCompiledProgram(AppendOutput);
             }
             SetRunning(false);
     	}
@@ -945,7 +945,7 @@ namespace AutoComplete
         {
             SetRunning(true);
             outputList.Items.Clear();
-    		CompileForm.RunCompiledProgram(AppendOutput);
+    		Compiler.RunCompiledProgram(AppendOutput);
             SetRunning(false);
     	}
 
@@ -953,7 +953,7 @@ namespace AutoComplete
         {
             SetRunning(true);
             outputList.Items.Clear();
-            CompileForm.CompileScript(editor.Text, CompileMode.Pseudo_Compile_Mode_Structured, AppendOutput);
+            Compiler.CompileScript(editor.Text, CompileMode.Pseudo_Compile_Mode_Structured, AppendOutput);
             SetRunning(false);
     	}
 
@@ -961,7 +961,7 @@ namespace AutoComplete
         {
             SetRunning(true);
             outputList.Items.Clear();
-            CompileForm.CompileScript(editor.Text, CompileMode.Pseudo_Compile_Mode_Exclude_If, AppendOutput);
+            Compiler.CompileScript(editor.Text, CompileMode.Pseudo_Compile_Mode_Exclude_If, AppendOutput);
             SetRunning(false);
     	}
 
@@ -1051,11 +1051,11 @@ namespace AutoComplete
     	private void editor_TextChanged(object sender, EventArgs e)
         {
     		SetUserInterfaceEnabled(editor.Text.Length != 0);
-    		if (this.OldCanCopy != editor.CanRedo) {
+    		if (this.OldCanRedo != editor.CanRedo) {
                 menuEditRedo.Enabled = editor.CanRedo;
                 toolRedo.Enabled = editor.CanRedo;
                 contextRedo.Enabled = editor.CanRedo;
-    			this.OldCanCopy = editor.CanRedo;
+    			this.OldCanRedo = editor.CanRedo;
     		}
     		if (this.OldCanUndo != editor.CanUndo) {
                 menuEditUndo.Enabled = editor.CanUndo;
