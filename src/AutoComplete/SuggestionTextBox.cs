@@ -6,17 +6,16 @@ using System.Drawing;
 namespace AutoComplete {
 	class SuggestionTextBox : RichTextBox {
 		ListBox lista;
-		bool mod;
-		bool mod_a;
-		bool mod_c;
-		bool mod_A;
+		bool pickedWithShift;
+		bool shiftDown;
+		bool controlOrAltDown;
 
 		public SuggestionTextBox(){
 			lista = new ListBox();
 			lista.Parent = this;
 			lista.Visible = false;
 			lista.MouseDoubleClick += new MouseEventHandler(KeyFinalize);
-			lista.KeyDown += new KeyEventHandler(this.CListuBoxKeydown);
+			lista.KeyDown += new KeyEventHandler(this.ListBoxKeyDown);
 			lista.SetBounds(0, 0, 200, 90, BoundsSpecified.Size);
 			LanguageOption = RichTextBoxLanguageOptions.UIFonts;
 			WordWrap = false; // GetLineFromCharIndex の行番号で Lines を引くため、表示行と行を揃える
@@ -25,8 +24,7 @@ namespace AutoComplete {
 		void create_list(int n) {
 			lista.Items.Clear();
 
-			int fn = n;
-			switch (fn) {
+			switch (n) {
 				case 0:
 					lista.Items.Add("◊ｋ（ｙｏｋｏｋｕ）");
 					lista.Items.Add("◊第１項（ｋｏｕｍｏｋｕ）");
@@ -103,7 +101,7 @@ namespace AutoComplete {
 		}
 
 		void keypress_check(bool e) {
-			if(mod_a) {
+			if(shiftDown) {
 				return;
 			}
 
@@ -197,8 +195,7 @@ namespace AutoComplete {
 			Keys key = e.Modifiers;
 			if(key != Keys.Control) {
 				e.Handled = false;
-				Keys k = e.KeyCode;
-				switch(k) {
+				switch(e.KeyCode) {
 					case Keys.Return:
 						if(this.SelectionStart > 0) {
 							string i_ = "\v";
@@ -231,13 +228,13 @@ namespace AutoComplete {
 
 		//ＫｅｙＰｒｅｓｓイベント
 		protected override void OnKeyPress(KeyPressEventArgs e) {
-			if (mod_c | mod_A | mod_a) {
+			if (controlOrAltDown | shiftDown) {
 				return;
 			}
-			if(e.KeyChar == 8) {
+			if(e.KeyChar == '\b') {
 				return;
 			}
-			if(e.KeyChar == 32) {
+			if(e.KeyChar == ' ') {
 				e.Handled = true;
 			}
 
@@ -280,20 +277,20 @@ namespace AutoComplete {
 
 		//ＫｅｙＤｏｗｎイベント(このテストボックスからイベントを発生させる時)
 		protected override void OnKeyDown(KeyEventArgs e) {
-			mod_a = e.Shift;
-			mod_c = false;
+			shiftDown = e.Shift;
+			controlOrAltDown = false;
 			if(e.Shift) {
 				if(lista.Visible) {
-					mod = true;
+					pickedWithShift = true;
 					KeyFinalize(null, null);
 				}
 				lista.Hide();
 				return;
 			} else if(e.Alt) {
-				mod_c = true;
+				controlOrAltDown = true;
 				return;
 			} else if(e.Control && e.KeyCode != Keys.Space) {
-				mod_c = true;
+				controlOrAltDown = true;
 				return;
 			}
 			e.Handled = true;
@@ -305,12 +302,12 @@ namespace AutoComplete {
 				switch(e.KeyCode) {
 					case Keys.Up:
 						if(!(lista.SelectedIndex <= 0)) {
-							((ListControl)lista).SelectedIndex--;
+							lista.SelectedIndex--;
 						}
 						return;
 					case Keys.Down:
 						if(!(lista.SelectedIndex >= (lista.Items.Count - 1))) {
-							((ListControl)lista).SelectedIndex++;
+							lista.SelectedIndex++;
 						}
 						return;
 					case Keys.Back:
@@ -340,7 +337,7 @@ namespace AutoComplete {
 					if(lista.SelectedIndex >= (lista.Items.Count - 1)) {
 						lista.SelectedIndex = 0;
 					} else {
-						((ListControl)lista).SelectedIndex++;
+						lista.SelectedIndex++;
 					}
 					e.Handled = true;
 					return;
@@ -362,16 +359,16 @@ namespace AutoComplete {
 		}
 
 		protected override void OnKeyUp(KeyEventArgs e) {
-			if(!e.Shift & mod_a) {
-				mod_a = e.Shift;
-				if(mod) {
+			if(!e.Shift & shiftDown) {
+				shiftDown = e.Shift;
+				if(pickedWithShift) {
 					keypress_check(false);
 				}
 				return;
 			} else if(e.Alt) {
-				mod_c = true; return;
+				controlOrAltDown = true; return;
 			} else if(e.Control) {
-				mod_c = true; return;
+				controlOrAltDown = true; return;
 			}
 			base.OnKeyUp(e);
 		}
@@ -430,9 +427,8 @@ namespace AutoComplete {
 			this.Focus();
 		}
 
-		void CListuBoxKeydown(object o, KeyEventArgs e) {
-			Keys kc = e.KeyCode;
-			switch(kc) {
+		void ListBoxKeyDown(object o, KeyEventArgs e) {
+			switch(e.KeyCode) {
 				case Keys.Return:
 					KeyFinalize(null, null);
 					break;
