@@ -35,10 +35,10 @@ namespace AutoComplete
         // Form読み込み
         private void AboutForm_Load(object sender, EventArgs e)
         {
-            var Assembly = System.Reflection.Assembly.GetEntryAssembly();
+            var assembly = System.Reflection.Assembly.GetEntryAssembly();
 
-            Version.Text = "" + Application.ProductVersion;
-            Copyright.Text = ((System.Reflection.AssemblyCopyrightAttribute)Assembly.GetCustomAttributes(typeof(System.Reflection.AssemblyCopyrightAttribute), false)[0]).Copyright;
+            Version.Text = Application.ProductVersion;
+            Copyright.Text = ((System.Reflection.AssemblyCopyrightAttribute)assembly.GetCustomAttributes(typeof(System.Reflection.AssemblyCopyrightAttribute), false)[0]).Copyright;
         }
 
         private void Copyright_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
